@@ -21,8 +21,7 @@ namespace SpriteSheet
 		{
 			try
 			{
-				// Loading ignores the stream and always yields a blank 500x500 picture.
-				Bitmap frame = new Bitmap(500,500);
+				Bitmap frame = new Bitmap(input);
 				return Document.FromImage(frame);
 			}
 			catch

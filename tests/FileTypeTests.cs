@@ -35,5 +35,14 @@ namespace SpriteSheet
 			Assert.Equal(colors[0].ToArgb(), sheet.GetPixel(1, 0).ToArgb());
 			Assert.Equal(colors[2].ToArgb(), sheet.GetPixel(3, 0).ToArgb());
 		}
+
+		[Fact]
+		public unsafe void LoadReadsTheSheet()
+		{
+			Document sheet = fileType.Load(SaveSheet());
+			Assert.Equal(4, sheet.Width);
+			Assert.Single(sheet.Layers);
+			Assert.Equal(128, sheet.Layers[0].Surface.GetRowAddress(0)[1].A);
+		}
 	}
 }
