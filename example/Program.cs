@@ -6,7 +6,6 @@ using PaintDotNet.Data;
 
 namespace SpriteSheet
 {
-	// Does the editor's part.
 	class Program
 	{
 		static void Main(string[] args)

@@ -63,7 +63,7 @@ namespace SpriteSheet
 			// visible layers of a 64x32 picture give a 192x32 sheet.
 			int layerWidth = input.Width;
 			int layerHeight = input.Height;
-			int saveWidth = layerWidth * NumOfLayerGroups;
+			int saveWidth = layerWidth * Math.Max(NumOfLayerGroups, 1);
 
 			//Create Bitmap
 			using (Bitmap img = new Bitmap(saveWidth, layerHeight, PixelFormat.Format32bppArgb))

@@ -1,4 +1,4 @@
-// Stand-in for the PaintDotNet editor: only what the plug-in and the example call.
+// Stand-in for the PaintDotNet editor.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -25,11 +25,6 @@ namespace PaintDotNet
 			scan0 = (ColorBgra*)Marshal.AllocHGlobal(size * sizeof(ColorBgra));
 		}
 
-		~Surface()
-		{
-			Marshal.FreeHGlobal((IntPtr)scan0);
-		}
-
 		public ColorBgra* GetRowAddress(int y)
 		{
 			return scan0 + y * width;
@@ -49,11 +44,10 @@ namespace PaintDotNet
 			Surface = new Surface(image.Width, image.Height);
 			for (int y = 0; y < image.Height; y++)
 			{
-				ColorBgra* row = Surface.GetRowAddress(y);
 				for (int x = 0; x < image.Width; x++)
 				{
 					Color c = image.GetPixel(x, y);
-					row[x] = new ColorBgra { B = c.B, G = c.G, R = c.R, A = c.A };
+					Surface.GetRowAddress(y)[x] = new ColorBgra { B = c.B, G = c.G, R = c.R, A = c.A };
 				}
 			}
 		}
