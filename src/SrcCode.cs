@@ -52,18 +52,18 @@ namespace SpriteSheet
 			}
 
 			//Determine width of new image
-			int NumOfLayerGroups = 0;
+			int NumOfVisibleLayers = 0;
 			// Hidden layers are skipped here and in the copy loop below; both loops must apply the
 			// same test or the sheet width and the cells disagree.
 			foreach (BitmapLayer layer in input.Layers)
 			{
-				if (layer.Visible) ++NumOfLayerGroups;
+				if (layer.Visible) ++NumOfVisibleLayers;
 			}
 			// Each layer keeps the document's size, so every sheet cell is input.Width wide; 3
 			// visible layers of a 64x32 picture give a 192x32 sheet.
 			int layerWidth = input.Width;
 			int layerHeight = input.Height;
-			int saveWidth = layerWidth * Math.Max(NumOfLayerGroups, 1);
+			int saveWidth = layerWidth * Math.Max(NumOfVisibleLayers, 1);
 
 			//Create Bitmap
 			using (Bitmap img = new Bitmap(saveWidth, layerHeight, PixelFormat.Format32bppArgb))
