@@ -40,7 +40,7 @@ namespace SpriteSheet
 				if (ici.FormatID == ImageFormat.Png.Guid)
 					codec = ici;
 			EncoderParameters encoderParams = new EncoderParameters(1);
-			EncoderParameter quality = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, Convert.ToInt64(10));
+			EncoderParameter quality = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 10L);
 
 			encoderParams.Param[0] = quality;
 			// The flattened render goes to the scratch surface only; the sheet below is built from
