@@ -44,10 +44,11 @@ namespace PaintDotNet
 			Surface = new Surface(image.Width, image.Height);
 			for (int y = 0; y < image.Height; y++)
 			{
+				ColorBgra* row = Surface.GetRowAddress(y);
 				for (int x = 0; x < image.Width; x++)
 				{
 					Color c = image.GetPixel(x, y);
-					Surface.GetRowAddress(y)[x] = new ColorBgra { B = c.B, G = c.G, R = c.R, A = c.A };
+					row[x] = new ColorBgra { B = c.B, G = c.G, R = c.R, A = c.A };
 				}
 			}
 		}
